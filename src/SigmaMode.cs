@@ -1,0 +1,4 @@
+public class SigmaMode
+{
+    public static bool rm;
+}
