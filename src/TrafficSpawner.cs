@@ -314,9 +314,8 @@ public class TrafficSpawner : MonoBehaviour
 
             for (int i = 0; i < numberOfCarsToSpawn / 2; i++)
             {
-                // This return also skips the left side in the same call.
                 if (spawnPositionsRight.Count <= 0) 
-                    return;
+                    break;
                 SpawnCar(spawnPositionsRight, LevelController.rightLaneDirection);
             }
         }

@@ -58,9 +58,8 @@ public class TrafficSpawnerRP : MonoBehaviour
             // spawn all cars for this level
             for (int i = 0; i < TrafficSpawner.numberOfCarsToSpawn / 2; i++)
             {
-                // This return also skips the left side in the same call.
                 if (spawnPositionsRight.Count <= 0)
-                    return;
+                    break;
                 SpawnCar(spawnPositionsRight, LevelController.rightLaneDirection);
             }
         }
