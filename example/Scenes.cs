@@ -99,9 +99,10 @@ public static class Scenes
         GameObject menu = Make("Menu", null, new Vector3());
         MenuScript menuScript = menu.AddComponent<MenuScript>();
         menuScript.game = true;
-        GameMenuScript gameMenu = menu.AddComponent<GameMenuScript>();
+        // The saver starts before GameMenuScript, which reads whether the tutorial was done.
         GameDataSaver saver = menu.AddComponent<GameDataSaver>();
         saver.game = true;
+        GameMenuScript gameMenu = menu.AddComponent<GameMenuScript>();
 
         GameObject hud = Make("HUD", null, new Vector3());
         // Pause toggles; the menu in use follows whether the game ended up paused.
