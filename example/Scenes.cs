@@ -70,6 +70,8 @@ public static class Scenes
         Host.Set(saver, "Difficulty", difficulty);
         Host.Set(saver, "TimeOfDay", timeOfDay);
         Host.Set(saver, "SecretToggle", menu2.transform.Find("Secret").GetComponent<CustomToggle>());
+        // MenuScript un-highlights the cancel button of the menu a cancel leads to, so each menu
+        // that Cancel reaches has one.
         AudioSource buttonSound = Wire(menu, menuScript, saver, new[] { play, rows[0][0], volume }, new[] { exit, back, settingsBack }, new ButtonReference[3]);
         Set(mainMenu, ("buttonSound", buttonSound), ("cameraMover", cameraMover), ("menu1", menu1), ("menu2", menu2), ("settingsMenu", settingsMenu), ("gameDataSaver", saver));
     }
