@@ -28,7 +28,7 @@ public static class Scenes
         CameraMover cameraMover = Make("Camera", null, new Vector3(0f, 1f, -10f)).AddComponent<CameraMover>();
         Transform view1 = Make("View1", null, new Vector3(20f, 1f, -10f)).transform;
         view1.rotation = Quaternion.Euler(0f, 30f, 0f);
-        Host.Set(cameraMover, "cameraPositions", new[] { Make("View0", null, new Vector3(0f, 1f, -10f)).transform, view1 });
+        Set(cameraMover, ("cameraPositions", new[] { Make("View0", null, new Vector3(0f, 1f, -10f)).transform, view1 }));
 
         GameObject menu = Make("Menu", null, new Vector3());
         // MainMenuScript updates before MenuScript, so a page change made by a key waits for the camera.
@@ -51,15 +51,15 @@ public static class Scenes
         for (int i = 0; i < upgrades.Length; i++)
         {
             UpgradeScroller scroller = Set(Make(upgrades[i], menu2.transform, new Vector3()).AddComponent<UpgradeScroller>(), ("prices", new[] { 0, 1000, 2500, 5000 }));
-            Host.Set(saver, upgrades[i], scroller);
+            Set(saver, (upgrades[i], scroller));
             rows.Add(Row(scroller, "STOCK|LEVEL 1|LEVEL 2|LEVEL 3", gets[i]));
         }
         Scroller difficulty = Make("Difficulty", menu2.transform, new Vector3()).AddComponent<Scroller>();
         rows.Add(Row(difficulty, "EASY|NORMAL|HARD", saver.GetDifficulty));
-        Host.Set(difficulty.gameObject.AddComponent<ScrollerColorChanger>(), "colors", new[] { new Color(0f, 1f, 0f), new Color(1f, 1f, 0f), new Color(1f, 0f, 0f) });
+        Set(difficulty.gameObject.AddComponent<ScrollerColorChanger>(), ("colors", new[] { new Color(0f, 1f, 0f), new Color(1f, 1f, 0f), new Color(1f, 0f, 0f) }));
         Scroller timeOfDay = Make("TimeOfDay", menu2.transform, new Vector3()).AddComponent<Scroller>();
         rows.Add(Row(timeOfDay, "DAY|NIGHT", saver.GetTimeOfDay));
-        Host.Set(timeOfDay.gameObject.AddComponent<ScrollerColorChanger>(), "colors", new[] { new Color(1f, 1f, 0.6f), new Color(0.3f, 0.3f, 0.8f) });
+        Set(timeOfDay.gameObject.AddComponent<ScrollerColorChanger>(), ("colors", new[] { new Color(1f, 1f, 0.6f), new Color(0.3f, 0.3f, 0.8f) }));
         rows.Add(new[] { Toggle("Secret", menu2, "SECRET|GEHEIM|SECRET", saver.SGetSigmaMode) });
         ButtonReference back = Button("Back", menu2, "BACK|ZURÜCK|RETOUR", mainMenu.ChangeMenuState, menuScript.SwitchMenu0);
         rows.Add(new[] { back });
@@ -67,9 +67,7 @@ public static class Scenes
 
         menu2.SetActive(false);
         GameObject settingsMenu = Settings(saver, out ButtonReference volume, out ButtonReference settingsBack, mainMenu.UnShowSettings, menuScript.SwitchMenu0);
-        Host.Set(saver, "Difficulty", difficulty);
-        Host.Set(saver, "TimeOfDay", timeOfDay);
-        Host.Set(saver, "SecretToggle", menu2.transform.Find("Secret").GetComponent<CustomToggle>());
+        Set(saver, ("Difficulty", difficulty), ("TimeOfDay", timeOfDay), ("SecretToggle", menu2.transform.Find("Secret").GetComponent<CustomToggle>()));
         // MenuScript un-highlights the cancel button of the menu a cancel leads to, so each menu
         // that Cancel reaches has one.
         AudioSource buttonSound = Wire(menu, menuScript, saver, new[] { play, rows[0][0], volume }, new[] { exit, back, settingsBack }, new ButtonReference[3]);
