@@ -10,7 +10,8 @@ public class GameDataSaver : MonoBehaviour
 {
     public static GameData gameData = new GameData();
     /// <summary>
-    /// Relative path, so File resolves it against the process's current working directory.
+    /// Taken inside Application.persistentDataPath, the per-user folder a build can write to,
+    /// whatever folder it was started in.
     /// </summary>
     public static string jsonPath = "gameData.json";
     /// <summary>
@@ -83,16 +84,17 @@ public class GameDataSaver : MonoBehaviour
     {
         // Writes the whole object, pretty-printed, replacing any previous file.
         string result = JsonUtility.ToJson(gameData, true);
-        File.WriteAllText(jsonPath, result);
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, jsonPath), result);
     }
 
     public static void ReadJson()
     {
         // With no file, gameData keeps the defaults from new GameData().
-        if (File.Exists(jsonPath))
+        string path = Path.Combine(Application.persistentDataPath, jsonPath);
+        if (File.Exists(path))
         {
             // Malformed JSON throws here before the assignment, so the previous gameData stays.
-            gameData = JsonUtility.FromJson<GameData>(File.ReadAllText(jsonPath));
+            gameData = JsonUtility.FromJson<GameData>(File.ReadAllText(path));
         }
     }
 

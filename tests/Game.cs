@@ -17,8 +17,9 @@ public static class Game
     {
         GameData data = new GameData { tutorialed = true };
         save?.Invoke(data);
-        GameDataSaver.jsonPath = Path.Combine(Path.GetTempPath(), "gameData-" + Guid.NewGuid() + ".json");
-        File.WriteAllText(GameDataSaver.jsonPath, JsonUtility.ToJson(data, true));
+        // A folder of its own stands for the player's data folder; the working folder is another.
+        Application.persistentDataPath = Directory.CreateTempSubdirectory("gameData").FullName;
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, GameDataSaver.jsonPath), JsonUtility.ToJson(data, true));
         GameDataSaver.gameData = new GameData();
         GameDataSaver.jsonRead = false;
         LevelController.StaticReset();
@@ -71,6 +72,6 @@ public static class Game
 
     public static GameData Saved()
     {
-        return JsonUtility.FromJson<GameData>(File.ReadAllText(GameDataSaver.jsonPath));
+        return JsonUtility.FromJson<GameData>(File.ReadAllText(Path.Combine(Application.persistentDataPath, GameDataSaver.jsonPath)));
     }
 }

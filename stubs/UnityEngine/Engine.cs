@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: time, cursor, application, sound, sprites and JSON.
 using System;
+using System.IO;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -29,6 +30,11 @@ namespace UnityEngine
 
     public static class Application
     {
+        /// <summary>
+        /// The per-user folder a build saves in, made if missing; the host may point it elsewhere.
+        /// </summary>
+        public static string persistentDataPath = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EndlessRoad")).FullName;
+
         /// <summary>
         /// OnApplicationQuit is sent at the end of the frame.
         /// </summary>
