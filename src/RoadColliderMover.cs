@@ -18,13 +18,13 @@ public class RoadColliderMover : MonoBehaviour
     private void Start()
     {
         // find all level colliders so their positions can be moved
-        GameObject[] colliders1 = GameObject.FindGameObjectsWithTag("LevelCollider");
+        GameObject[] colliderObjects = GameObject.FindGameObjectsWithTag("LevelCollider");
 
         // make transforms to move
-        colliders = new Transform[colliders1.Length];
-        for (int i=0; i<colliders1.Length; i++)
+        colliders = new Transform[colliderObjects.Length];
+        for (int i=0; i<colliderObjects.Length; i++)
         {
-            colliders[i] = colliders1[i].transform;
+            colliders[i] = colliderObjects[i].transform;
         }
     }
 
